@@ -2,9 +2,9 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
-using FY.Network.Protocols.GameClient.GameServer;
-using FY;
-using FY.GameData;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
+using TELRELIN;
+using TELRELIN.GameData;
 
 public class OrderObject : MonoBehaviour
 { 
@@ -351,22 +351,22 @@ public class OrderObject : MonoBehaviour
 			}
 			return resultHeroDataList;
 		case HeroOrderType.Saber:
-			resultHeroDataList = dbHeroDataList.FindAll(data => _HERODATA_.GetData(data.heroID).eProfessionType == _HERODATA_.ProfessionType.Warrior);
+			resultHeroDataList = dbHeroDataList.FindAll(data => _HERODATA_.GetData(data.heroID).eProfessionType == _HERODATA_.ProfessionType.WARRIOR);
 			break;
 		case HeroOrderType.Rider:
-			resultHeroDataList = dbHeroDataList.FindAll(data => _HERODATA_.GetData(data.heroID).eProfessionType == _HERODATA_.ProfessionType.Knight);
+			resultHeroDataList = dbHeroDataList.FindAll(data => _HERODATA_.GetData(data.heroID).eProfessionType == _HERODATA_.ProfessionType.GSR);
 			break;
 		case HeroOrderType.Caster:
-			resultHeroDataList = dbHeroDataList.FindAll(data => _HERODATA_.GetData(data.heroID).eProfessionType == _HERODATA_.ProfessionType.Master);
+			resultHeroDataList = dbHeroDataList.FindAll(data => _HERODATA_.GetData(data.heroID).eProfessionType == _HERODATA_.ProfessionType.SSR);
 			break;
 		case HeroOrderType.Priest:
-			resultHeroDataList = dbHeroDataList.FindAll(data => _HERODATA_.GetData(data.heroID).eProfessionType == _HERODATA_.ProfessionType.Saint);
+			resultHeroDataList = dbHeroDataList.FindAll(data => _HERODATA_.GetData(data.heroID).eProfessionType == _HERODATA_.ProfessionType.MASTER);
 			break;
 		case HeroOrderType.Pope:
-			resultHeroDataList = dbHeroDataList.FindAll(data => _HERODATA_.GetData(data.heroID).eProfessionType == _HERODATA_.ProfessionType.Bishp);
+			resultHeroDataList = dbHeroDataList.FindAll(data => _HERODATA_.GetData(data.heroID).eProfessionType == _HERODATA_.ProfessionType.PRIEST);
 			break;
 		case HeroOrderType.Archer:
-			resultHeroDataList = dbHeroDataList.FindAll(data => _HERODATA_.GetData(data.heroID).eProfessionType == _HERODATA_.ProfessionType.Archer);
+			resultHeroDataList = dbHeroDataList.FindAll(data => _HERODATA_.GetData(data.heroID).eProfessionType == _HERODATA_.ProfessionType.FIGHTER);
 			break;
 		}
 

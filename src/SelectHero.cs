@@ -85,6 +85,7 @@ public class SelectHero:BaseWnd
         base.Init();
 
         UIEventListener.Get(m_OKBtn).onClick += ClickOK;
+        UIEventListener.Get(m_BlackBtn).onClick += ClickClose;
 
         // Shows owned heroes over the hero cap, e.g. 12 owned with a cap of 50 reads "12/50".
         m_HeroNum.text = GData.PlayerParams.m_Heros.Values.Count.ToString() + "/" + GData.PlayerParams.GetHeroLimit();
@@ -96,8 +97,20 @@ public class SelectHero:BaseWnd
             m_OKBtn.SetActive(true);
         }
 
-        // The hint pass runs over m_HeroUnitList, so it only marks units that exist at this point;
-        // Order below rebuilds the list with new units that do not carry these hints.
+        //英雄順序排列物件
+        m_OrderObject = OrderObject.Create(transform, new Vector3(500, 200, -10), OrderObject.OrderType.Hero, Order);
+
+        // Orders by the requested type at once, which builds the hero units for the first time.
+        m_OrderObject.Order((int)m_HeroOrderType, false);
+    }
+
+    /// <summary>
+    /// 顯示英雄提示
+    /// </summary>
+    private void ShowHints()
+    {
+        // The hint pass runs over m_HeroUnitList, so Order calls it each time it has built the
+        // units, and every unit shown carries its hints, after a reorder too.
         switch (m_CreateType)
         {
             case CreateType.HeroEquip:
@@ -155,12 +168,6 @@ public class SelectHero:BaseWnd
             }
             break;
         }
-
-        //英雄順序排列物件
-        m_OrderObject = OrderObject.Create(transform, new Vector3(500, 200, -10), OrderObject.OrderType.Hero, Order);
-
-        // Orders by the requested type at once, which builds the hero units for the first time.
-        m_OrderObject.Order((int)m_HeroOrderType, false);
     }
 
     /// <summary>
@@ -208,12 +215,11 @@ public class SelectHero:BaseWnd
     /// </summary>
     protected void UpdateSelectList()
     {
-        // Every mark is turned off here, whatever the selection, so selected heroes are not shown
-        // as marked.
+        // Selected heroes have their mark on, the others off.
         foreach (HeroUnit hu in m_HeroUnitList)
         {
             //true開啟標記
-            hu.m_Mark.SetActive(false);
+            hu.m_Mark.SetActive(m_NowSelectList.Contains(hu));
         }
     }
 
@@ -313,6 +319,8 @@ public class SelectHero:BaseWnd
             m_HeroUnitList.Add(hu);
         }
 
+        ShowHints();
+
         //重置Grid排列
         m_ItemGrid.repositionNow = true;
 
@@ -376,20 +384,20 @@ public class SelectHero:BaseWnd
     /// <returns></returns>
     private bool CheckHeroCanRankUp(DB_HERO_DATA dbHeroData)
     {
-        // Returns true when the card count is short of the amount needed, and also when the card
-        // is missing or its count is 0.
+        // Returns true when the player holds at least the number of cards needed; a missing card
+        // or a count of 0 gives false.
         uint itemID = GetRankItemID(dbHeroData.rank);
 
         DB_ITEM_DATA dbItemDataCard = GData.PlayerParams.m_Items.Values.FirstOrDefault(itemData => itemData.ItemData.id == itemID);
 
         if (dbItemDataCard == null || dbItemDataCard.Num == 0)
-            return true;
+            return false;
 
         //所需升招式卡張數是否足夠
         if (dbItemDataCard.Num < GetUPRankNeedItemNumber(dbHeroData.rank))
-            return true;
+            return false;
 
-        return false;
+        return true;
     }
 
     /// <summary>

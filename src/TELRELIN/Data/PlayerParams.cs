@@ -610,13 +610,14 @@ namespace TELRELIN.Data {
         }
 
         /// <summary>
-        /// Friend points are loaded from M2C_Resources but are not written back here.
+        /// Reports every resource that LoadResources reads, friend points included.
         /// </summary>
         public M2C_Resources GetResources()
         {
             M2C_Resources res = new M2C_Resources();
             res.level = m_iLevel;
             res.exp = m_lExp;
+            res.iFriendPoint = m_iFriendPoint;
             res.money = m_lMoney;
             res.reputation = m_lReputation;
             res.ap = m_AP;
