@@ -453,7 +453,7 @@ namespace UnityEngine
                 return ((WaitUntil)m_Current).m_Predicate();
             if (m_Current is Coroutine)
                 return ((Coroutine)m_Current).m_Done;
-            return !(m_Current is WaitForEndOfFrame);
+            return true;
         }
     }
 
