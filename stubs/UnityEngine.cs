@@ -94,11 +94,8 @@ namespace UnityEngine
         public static Object Instantiate(Object original)
         {
             GameObject go = original as GameObject;
-            Component comp = original as Component;
-            if (comp != null)
-                go = comp.gameObject;
             if (go == null)
-                throw new ArgumentException("Instantiate takes a GameObject or a Component");
+                throw new ArgumentException("Instantiate takes a GameObject");
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = go.CloneHierarchy(map);
             foreach (KeyValuePair<Object, Object> pair in map)
@@ -110,12 +107,7 @@ namespace UnityEngine
             copy.transform.localPosition = go.transform.localPosition;
             copy.transform.localScale = go.transform.localScale;
             copy.Register();
-            return comp != null ? map[comp] : copy;
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Instantiate((Object)original);
+            return copy;
         }
 
         // Unity copies the serialized fields: the public ones of plain or object types, and lists
