@@ -16,7 +16,7 @@ public class HubTests
     public void Hub_OpensOnceUnderTheMainScreen_WithMarksFromThePlayersData()
     {
         // Hero 1 is at its rank-6 cap: it can exceed but not upgrade. Hero 2 can wear 1003.
-        DB(Hero(1, 1, 80, 6), Hero(2, 2, 12, 2));
+        StartWith(Hero(1, 1, 80, 6), Hero(2, 2, 12, 2));
         SelectHeroWnd hub = SelectHeroWnd.g_Instance;
 
         Assert.Single(All<SelectHeroWnd>());
@@ -47,7 +47,7 @@ public class HubTests
         return hub;
     }
 
-    private static void DB(params TELRELIN.Network.Protocols.GameClient.GameServer.DB_HERO_DATA[] heroes)
+    private static void StartWith(params TELRELIN.Network.Protocols.GameClient.GameServer.DB_HERO_DATA[] heroes)
     {
         Start(heroes, new[] { Equip(10, 1003, 1) });
     }
@@ -60,7 +60,7 @@ public class HubTests
     [InlineData(4, typeof(TeamWnd))]
     public void HubButton_MakesItsWindowCurrentAndHidesTheHub(int button, Type wndType)
     {
-        DB(Hero(1, 1, 12, 1));
+        StartWith(Hero(1, 1, 12, 1));
         SelectHeroWnd hub = SelectHeroWnd.g_Instance;
         GameObject[] buttons = { hub.m_HeroWndBtn, hub.m_HeroEquipBtn, hub.m_HeroRankUpBtn, hub.m_HeroExceedBtn, hub.m_HeroPrtyBtn };
 
@@ -88,7 +88,7 @@ public class HubTests
     [Fact]
     public void HubClose_GoesBackToTheMainScreen_AndTheNextOpenMakesANewHub()
     {
-        DB(Hero(1, 1, 12, 1));
+        StartWith(Hero(1, 1, 12, 1));
         SelectHeroWnd hub = SelectHeroWnd.g_Instance;
 
         Tap(hub.m_Mark);
@@ -104,7 +104,7 @@ public class HubTests
     [Fact]
     public void PickerBack_DestroysItsWindowAndItself_AndShowsTheHubWithFreshMarks()
     {
-        DB(Hero(1, 1, 12, 1));
+        StartWith(Hero(1, 1, 12, 1));
         SelectHeroWnd hub = SelectHeroWnd.g_Instance;
         Assert.True(Marks(hub)[0]);
         Tap(hub.m_HeroEquipBtn);
