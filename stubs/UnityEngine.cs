@@ -229,11 +229,6 @@ namespace UnityEngine
             return null;
         }
 
-        internal IEnumerable<Component> components
-        {
-            get { return m_Components; }
-        }
-
         internal GameObject CloneHierarchy(Dictionary<Object, Object> map)
         {
             GameObject copy = new GameObject(name);
@@ -629,7 +624,7 @@ namespace UnityEngine
         {
             if (go == null || !go.activeInHierarchy)
                 return;
-            foreach (Component c in new List<Component>(go.components))
+            foreach (Component c in new List<Component>(go.m_Components))
             {
                 if (c is MonoBehaviour && !c.m_Destroyed)
                     ((MonoBehaviour)c).Call("OnClick");
@@ -650,7 +645,7 @@ namespace UnityEngine
         {
             if (!go.m_InScene || !go.activeInHierarchy)
                 return;
-            foreach (Component c in new List<Component>(go.components))
+            foreach (Component c in new List<Component>(go.m_Components))
             {
                 MonoBehaviour b = c as MonoBehaviour;
                 if (b != null && !b.m_Awoken)
@@ -673,7 +668,7 @@ namespace UnityEngine
 
         private static void Collect(GameObject go, List<MonoBehaviour> list)
         {
-            foreach (Component c in go.components)
+            foreach (Component c in go.m_Components)
             {
                 if (c is MonoBehaviour)
                     list.Add((MonoBehaviour)c);
