@@ -24,6 +24,12 @@ public class MakeItemWnd : BaseWnd
             EquipCard card = GData.dataLoadManager.LoadUI<EquipCard>("THSGUIEx/MakeItem/EquipCard");
             GameMainObject.InitTransform(transform, card.transform, Vector3.zero);
             card.SetData(dbEquips[i], i);
+            // SetData leaves the card unset for a null record or an ID the table lacks.
+            if (card.m_DBEquip == null)
+            {
+                DestroyImmediate(card.gameObject);
+                continue;
+            }
             yield return StartCoroutine(card.ShowCard());
         }
         Destroy(gameObject);

@@ -102,5 +102,12 @@ public class EquipCardTests
             // Only the sprite holder and the stars: no effect was added.
             Assert.Equal(1 + unset.m_RankStar.Length, unset.transform.childCount);
         }
+
+        // The reveal removes unset cards at once and shows only the set ones, then closes.
+        MakeItemWnd wnd = MakeItemWnd.Create(new[] { null, Equip(60, 999, 3), Equip(61, 1002, 1) });
+        EquipCard shown = All<EquipCard>().Single(c => c.transform.parent == wnd.transform);
+        Assert.Equal(61, shown.m_DBEquip.lUniqueID);
+        EngineLoop.RunSeconds(3.2f);
+        Assert.True(MakeItemWnd.g_Instance == null);
     }
 }
