@@ -330,11 +330,11 @@ public class OrderObject : MonoBehaviour
 		case HeroOrderType.Get:
 			if(m_IsDescending)
 			{
-				resultHeroDataList = dbHeroDataList.OrderBy(data => data.lUniqueID).ToList();
+				resultHeroDataList = dbHeroDataList.OrderByDescending(data => data.lUniqueID).ToList();
 			}
 			else
 			{
-				resultHeroDataList = dbHeroDataList.OrderByDescending(data => data.lUniqueID).ToList();
+				resultHeroDataList = dbHeroDataList.OrderBy(data => data.lUniqueID).ToList();
 			}
 			return resultHeroDataList;
 		case HeroOrderType.Rank:

@@ -269,6 +269,10 @@ public class SelectHero:BaseWnd
     /// </summary>
     public void Order()
     {
+        // The selection is noted by hero before the units go, so the new units carry it.
+        List<long> selectedHeroIDs = m_NowSelectList.Select(hu => hu.m_DBHeroData.lUniqueID).ToList();
+        m_NowSelectList.Clear();
+
         //先清除原來的選取列表
         foreach (HeroUnit hs in m_HeroUnitList)
         {
@@ -292,6 +296,9 @@ public class SelectHero:BaseWnd
             HeroUnit hu = HeroUnit.Create(m_ItemGrid.transform);
             hu.SetData(dbHeroData, false);
 
+            if (selectedHeroIDs.Contains(dbHeroData.lUniqueID))
+                m_NowSelectList.Add(hu);
+
             //加入點擊事件
             hu.m_ClickFunc += this.ClickOnItem;
 
@@ -304,15 +311,15 @@ public class SelectHero:BaseWnd
             //依Grid尺寸變更BoxCollider大小
             hu.GetComponent<BoxCollider>().size = new Vector3(m_ItemGrid.cellWidth, m_ItemGrid.cellHeight, 1);
 
-            // The mark is only raised in upgrade mode, from the rank card check; every other mode
-            // starts with all marks off.
+            // In upgrade mode the mark comes from the rank card check; every other mode marks the
+            // selected heroes only.
             if(m_CreateType == CreateType.HeroUpgrade)
             {
                 hu.m_Mark.SetActive(CheckHeroCanRankUp(dbHeroData));
             }
             else
             {
-                hu.m_Mark.SetActive(false);
+                hu.m_Mark.SetActive(m_NowSelectList.Contains(hu));
             }
             
             //加入管理

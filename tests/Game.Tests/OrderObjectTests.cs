@@ -89,8 +89,8 @@ public class OrderObjectTests
         System.Func<OrderObject, long[]> ids = o => o.GetHeroOrderList(heroes).Select(h => h.lUniqueID).ToArray();
         long[] byAttack = heroes.OrderByDescending(h => GData.PlayerParams.GetHeroBaseAttr(h)[1]).Select(h => h.lUniqueID).ToArray();
 
-        Assert.Equal(new long[] { 1, 2, 3, 4, 5, 6 }, ids(Sorted(order, 0, true)));
-        Assert.Equal(new long[] { 6, 5, 4, 3, 2, 1 }, ids(Sorted(order, 0, false)));
+        Assert.Equal(new long[] { 6, 5, 4, 3, 2, 1 }, ids(Sorted(order, 0, true)));
+        Assert.Equal(new long[] { 1, 2, 3, 4, 5, 6 }, ids(Sorted(order, 0, false)));
         Assert.Equal(byAttack, ids(Sorted(order, 2, true)));
         Assert.Equal(byAttack.Reverse(), ids(Sorted(order, 2, false)));
         Assert.Equal(new long[] { 4, 3, 1, 5, 2, 6 }, ids(Sorted(order, 1, true)));

@@ -144,6 +144,8 @@ public class PlayerParamsTests
         Assert.False(PlayerParams.CheckAccAP(t0 - Span * 5, t0, 5, 30, out ap, out anchor));
         Assert.True(PlayerParams.CheckAccAP(t0, 0, 5, 30, out ap, out anchor));
         Assert.Equal((6, t0), (ap, anchor));
+        Assert.True(PlayerParams.CheckAccAP(t0 + 480 * Span + 7, t0, 5, 30, out ap, out anchor));
+        Assert.Equal((30, t0 + 480 * Span), (ap, anchor));
         Assert.True(PlayerParams.CheckAccAP(t0 + 2 * Span + 7, t0, 30, 30, out ap, out anchor));
         Assert.Equal((30, t0 + 2 * Span), (ap, anchor));
         Assert.True(PlayerParams.CheckAccAP(t0 + Span + 7, t0, 35, 30, out ap, out anchor));

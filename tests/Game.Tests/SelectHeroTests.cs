@@ -47,7 +47,7 @@ public class SelectHeroTests
         Assert.Equal("3/" + GData.PlayerParams.GetHeroLimit(), picker.m_HeroNum.text);
         Assert.False(picker.m_OKBtn.activeSelf);
         Assert.Same(picker.transform, All<OrderObject>().Single().transform.parent);
-        Assert.Equal(new long[] { 1, 2, 3 }, picker.m_HeroUnitList.Select(u => u.m_DBHeroData.lUniqueID));
+        Assert.Equal(new long[] { 3, 2, 1 }, picker.m_HeroUnitList.Select(u => u.m_DBHeroData.lUniqueID));
         Assert.All(picker.m_HeroUnitList, u => Assert.Same(picker.m_ItemGrid.transform, u.transform.parent));
         Assert.Equal("job_GSR", picker.m_HeroUnitList[1].m_JobSprite.spriteName);
         Assert.True(Create(3).m_OKBtn.activeSelf);
@@ -113,8 +113,13 @@ public class SelectHeroTests
         Tap(units[0].gameObject);
         Assert.Equal(new[] { false, true, false }, units.Select(u => u.m_Mark.activeSelf));
 
+        long pickedHero = units[1].m_DBHeroData.lUniqueID;
+        Tap(All<OrderObject>().Single().m_SequenceSwitch);
+        HeroUnit kept = units.Single(u => u.m_Mark.activeSelf);
+        Assert.Equal(pickedHero, kept.m_DBHeroData.lUniqueID);
+
         Tap(picker.m_OKBtn);
-        Assert.Equal(new[] { units[1] }, picked);
+        Assert.Equal(new[] { kept }, picked);
         Assert.True(picker == null);
 
         SelectHero empty = Create(2);

@@ -287,11 +287,12 @@ namespace TELRELIN.Data {
             if (nCount > 0)
             {
                 int nAdd = RecoverAPPerTimespan * nCount;
-                // Recovery only applies while AP is below the cap. An AP already above the cap,
-                // for example from a level-up refill, is left as it is and is not trimmed.
+                // Recovery only applies while AP is below the cap, and stops at the cap. An AP
+                // already above the cap, for example from a level-up refill, is left as it is and
+                // is not trimmed.
                 if (nAdd > 0 && nRealAP < nMaxAP)
                 {
-                    nRealAP = nRealAP + nAdd;
+                    nRealAP = Math.Min(nRealAP + nAdd, nMaxAP);
                 }
                 // A negative AP passed in is raised to zero whenever at least one span has passed.
                 if (nRealAP < 0)
@@ -299,7 +300,7 @@ namespace TELRELIN.Data {
                     nRealAP = 0;
                 }
 
-                // Once the result goes over the cap, the anchor jumps to now. This drops the
+                // An AP that came in over the cap makes the anchor jump to now. This drops the
                 // partial span, so regeneration starts fresh after the player spends below the
                 // cap.
                 if (nRealAP > nMaxAP)
