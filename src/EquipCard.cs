@@ -139,7 +139,7 @@ public class EquipCard : BaseWnd
         m_EquipSpriteObject.SetActive(false);
     }
 
-    private GameObject SpecialEffect(Transform trans, Vector3 mobile, byte rank)
+    private GameObject SpecialEffect(Transform trans, Vector3 localPosition, byte rank)
 	{
 		string effectPath = "Data/par/Sys_effect/";
 		string effectName = string.Empty;
@@ -156,12 +156,12 @@ public class EquipCard : BaseWnd
 		}
         if (effectName != string.Empty)
         {
-            GameObject tmpObj = (GameObject)GameObject.Instantiate(GData.dataLoadManager.LoadObject(effectPath + effectName));
-            GameMainObject.InitTransform(trans, tmpObj.transform, mobile);
-            tmpObj.SetLayer(LayerMask.NameToLayer("Main"));
-            RenderQueueController.AddRenderQueueController(tmpObj);
+            GameObject effect = (GameObject)GameObject.Instantiate(GData.dataLoadManager.LoadObject(effectPath + effectName));
+            GameMainObject.InitTransform(trans, effect.transform, localPosition);
+            effect.SetLayer(LayerMask.NameToLayer("Main"));
+            RenderQueueController.AddRenderQueueController(effect);
 
-            return tmpObj;
+            return effect;
         }
 
         return null;
@@ -194,7 +194,7 @@ public class EquipCard : BaseWnd
         });
 
         // The tween is stopped before the snap to the centre so it cannot move the card again.
-        MoveCradToCenter();
+        MoveCardToCenter();
 
         FireEffectObject = GData.CreateEffectObject("Data/par/Sys_effect/" + stFireEffectName, transform, 1, new Vector3(0, 0, -5));
 
@@ -209,7 +209,7 @@ public class EquipCard : BaseWnd
         gameObject.SetActive(false);
     }
 
-    private void MoveCradToCenter()
+    private void MoveCardToCenter()
     {
         GetComponent<TweenPosition>().enabled = false;
         transform.localPosition = new Vector3(0, 0, 0);
@@ -220,7 +220,7 @@ public class EquipCard : BaseWnd
     /// </summary>
     public void ShowCardResult()
     {
-        MoveCradToCenter();
+        MoveCardToCenter();
         m_EquipSpriteObject.SetActive(true);
         gameObject.SetActive(true);
         ShowRanks();
