@@ -119,16 +119,16 @@ public class SelectHero:BaseWnd
 
                 // Checks every unequipped item against every hero, so the cost grows as items
                 // times heroes.
-                foreach (DB_EQUIP_DATA on_dbEquipData in dbEquipDataList)
+                foreach (DB_EQUIP_DATA dbEquipData in dbEquipDataList)
                 {
                     foreach (HeroUnit hs in m_HeroUnitList)
                     {
                         // Units without hero data are skipped, so no hint is shown on them.
                         if (hs.m_DBHeroData != null)
                         {
-                            if (GData.PlayerParams.IsCanEquip(hs.m_DBHeroData, on_dbEquipData))
+                            if (GData.PlayerParams.IsCanEquip(hs.m_DBHeroData, dbEquipData))
                             {
-                                if (GData.PlayerParams.IsNewHeroEquip(hs.m_DBHeroData, on_dbEquipData))
+                                if (GData.PlayerParams.IsNewHeroEquip(hs.m_DBHeroData, dbEquipData))
                                     hs.ShowNew();
                             }
 
@@ -349,22 +349,22 @@ public class SelectHero:BaseWnd
     /// <returns></returns>
     public static SelectHero Create(CreateType createType, Transform tParent, Vector3 vPos, int nLimit, OrderObject.HeroOrderType heroOrderType)
     {
-        SelectHero Return = GData.dataLoadManager.LoadUI<SelectHero>("THSGUIEx/HeroWnd/SelectHero");
+        SelectHero selectHero = GData.dataLoadManager.LoadUI<SelectHero>("THSGUIEx/HeroWnd/SelectHero");
 
-        GameMainObject.InitTransform(tParent, Return.transform, vPos);
+        GameMainObject.InitTransform(tParent, selectHero.transform, vPos);
 
-        Return.gameObject.SetActive(true);
+        selectHero.gameObject.SetActive(true);
 
-        Return.m_CreateType = createType;
+        selectHero.m_CreateType = createType;
 
-        Return.m_nSelectLimit = nLimit;
+        selectHero.m_nSelectLimit = nLimit;
 
-        Return.m_HeroOrderType = heroOrderType;
+        selectHero.m_HeroOrderType = heroOrderType;
 
         // Init must run after the mode, limit and order type are set, because it reads all three.
-        Return.Init();
+        selectHero.Init();
 
-        return Return;
+        return selectHero;
     }
 
     #region -> OnClickItem(選取)
