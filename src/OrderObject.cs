@@ -98,7 +98,7 @@ public class OrderObject : MonoBehaviour
 			return;
 		case OrderType.Hero:
 			m_Index = PlayerPrefs.GetInt("HeroOrder", 0);
-			m_IsDescending = (PlayerPrefs.GetInt("HeroOrderDescending", 1) == 1) ? true : false;
+			m_IsDescending = PlayerPrefs.GetInt("HeroOrderDescending", 1) == 1;
 
 			CreateOrderButtons(9);
 
@@ -114,7 +114,7 @@ public class OrderObject : MonoBehaviour
 			break;
 		case OrderType.Equip:
 			m_Index = PlayerPrefs.GetInt("EquipOrder", 0);
-			m_IsDescending = (PlayerPrefs.GetInt("EquipOrderDescending", 1) == 1) ? true : false;
+			m_IsDescending = PlayerPrefs.GetInt("EquipOrderDescending", 1) == 1;
 			
 			CreateOrderButtons(10);
 			
@@ -131,7 +131,7 @@ public class OrderObject : MonoBehaviour
 			break;
 		case OrderType.Item:
 			m_Index = PlayerPrefs.GetInt("ItemOrder", 0);
-			m_IsDescending = (PlayerPrefs.GetInt("ItemOrderDescending", 1) == 1) ? true : false;
+			m_IsDescending = PlayerPrefs.GetInt("ItemOrderDescending", 1) == 1;
 			
 			CreateOrderButtons(8);
 			
@@ -451,33 +451,33 @@ public class OrderObject : MonoBehaviour
 
 	public List<DB_ITEM_DATA> GetItemOrderList(List<DB_ITEM_DATA> dbItemDataList)
 	{
-		List<DB_ITEM_DATA> resultEquipDataList = new List<DB_ITEM_DATA>();
+		List<DB_ITEM_DATA> resultItemDataList = new List<DB_ITEM_DATA>();
 		
 		switch((ItemOrderType)m_Index)
 		{
 		case ItemOrderType.All:
-			resultEquipDataList = dbItemDataList;
+			resultItemDataList = dbItemDataList;
 			break;
 		case ItemOrderType.HeroRankUp:
-			resultEquipDataList = dbItemDataList.FindAll(data => _ITEMDATA_.GetData(data.ItemID).cType == 2);
+			resultItemDataList = dbItemDataList.FindAll(data => _ITEMDATA_.GetData(data.ItemID).cType == 2);
 			break;
 		case ItemOrderType.HeroSurmount:
-			resultEquipDataList = dbItemDataList.FindAll(data => _ITEMDATA_.GetData(data.ItemID).cType == 27);
+			resultItemDataList = dbItemDataList.FindAll(data => _ITEMDATA_.GetData(data.ItemID).cType == 27);
 			break;
 		case ItemOrderType.Gift:
-			resultEquipDataList = dbItemDataList.FindAll(data => _ITEMDATA_.GetData(data.ItemID).cType == 1);
+			resultItemDataList = dbItemDataList.FindAll(data => _ITEMDATA_.GetData(data.ItemID).cType == 1);
 			break;
 		case ItemOrderType.EquipAffix:
-			resultEquipDataList = dbItemDataList.FindAll(data => _ITEMDATA_.GetData(data.ItemID).cType == 29);
+			resultItemDataList = dbItemDataList.FindAll(data => _ITEMDATA_.GetData(data.ItemID).cType == 29);
 			break;
 		case ItemOrderType.EquipRankUp:
-			resultEquipDataList = dbItemDataList.FindAll(data => _ITEMDATA_.GetData(data.ItemID).cType == 3);
+			resultItemDataList = dbItemDataList.FindAll(data => _ITEMDATA_.GetData(data.ItemID).cType == 3);
 			break;
 		case ItemOrderType.OpenBox:
-			resultEquipDataList = dbItemDataList.FindAll(data => _ITEMDATA_.GetData(data.ItemID).cType == 22);
+			resultItemDataList = dbItemDataList.FindAll(data => _ITEMDATA_.GetData(data.ItemID).cType == 22);
 			break;
 		case ItemOrderType.Other:
-			resultEquipDataList = dbItemDataList.FindAll(data => _ITEMDATA_.GetData(data.ItemID).cType == 4 ||
+			resultItemDataList = dbItemDataList.FindAll(data => _ITEMDATA_.GetData(data.ItemID).cType == 4 ||
 			                                                     _ITEMDATA_.GetData(data.ItemID).cType == 5 ||
 			                                                     _ITEMDATA_.GetData(data.ItemID).cType == 7 ||
 			                                                     _ITEMDATA_.GetData(data.ItemID).cType == 8 ||
@@ -504,11 +504,11 @@ public class OrderObject : MonoBehaviour
 		
 		if(m_IsDescending)
 		{
-			return resultEquipDataList.OrderByDescending(data => data.ItemID).ThenByDescending(data => data.Num).ToList();
+			return resultItemDataList.OrderByDescending(data => data.ItemID).ThenByDescending(data => data.Num).ToList();
 		}
 		else
 		{
-			return resultEquipDataList.OrderBy(data => data.ItemID).ThenByDescending(data => data.Num).ToList();
+			return resultItemDataList.OrderBy(data => data.ItemID).ThenByDescending(data => data.Num).ToList();
 		}
     }
 }
