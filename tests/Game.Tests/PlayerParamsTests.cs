@@ -528,7 +528,7 @@ public class PlayerParamsTests
         Func<int, byte, M2C_ACTIVITYLOG_DATA> log = (act, score) => new M2C_ACTIVITYLOG_DATA { nActivityID = act, nBattleID = 2, cScore = score };
         pp.LoadLimitPointData(new[] { lim(1, 100), lim(2, 50) });
         pp.LoadLimitPointData(new[] { lim(1, 90), lim(2, 60) });
-        Assert.Equal(new[] { (1u, 100L), (2u, 60L) }, pp.m_LiminPointData.Values.Select(l => (l.Vestiges_id, l.UpdataTime)).OrderBy(l => l.Item1));
+        Assert.Equal(new[] { (1u, 100L), (2u, 60L) }, pp.m_LimitPointData.Values.Select(l => (l.Vestiges_id, l.UpdataTime)).OrderBy(l => l.Item1));
         M2C_ACTIVITYLOG_DATA first = log(1, 5);
         pp.LoadActivityLogData(new[] { first });
         pp.LoadActivityLogData(new[] { log(1, 3), log(1, 8), log(2, 1) });

@@ -38,7 +38,7 @@ namespace TELRELIN.Data {
         public byte m_cType;
         public long m_lGuildID;
         public long m_lLoginTime;
-        public bool m_bornMonstor;
+        public bool m_bornMonster;
         public uint m_uBuyEnergyTimes;
         public long m_lBuyEnergyDate;
         public byte m_cGoExploreTimes;
@@ -115,7 +115,7 @@ namespace TELRELIN.Data {
         public string m_pMessage = string.Empty;
         public int[] m_DailyActivity = new int[11];
         public string m_sBattleUID = string.Empty;
-        public Dictionary<uint, DB_LIMITPOINT_DATA> m_LiminPointData = new Dictionary<uint, DB_LIMITPOINT_DATA>();
+        public Dictionary<uint, DB_LIMITPOINT_DATA> m_LimitPointData = new Dictionary<uint, DB_LIMITPOINT_DATA>();
         public SortedList<long, DB_GOVERNMENT_DATA> m_GovernmentList = new SortedList<long, DB_GOVERNMENT_DATA>();
         public Dictionary<string, M2C_DB_CHECKFRIEND_DATA> m_CheckFriendList = new Dictionary<string, M2C_DB_CHECKFRIEND_DATA>();
         public Dictionary<string, M2C_DB_CHECKFRIEND_DATA> m_CheckAddFriendList = new Dictionary<string, M2C_DB_CHECKFRIEND_DATA>();
@@ -823,12 +823,12 @@ namespace TELRELIN.Data {
 
 
 
-        public bool ChackOldHeroHavePointByLv(uint BookID, byte Oldlevel, uint HeroId)
+        public bool CheckOldHeroHavePointByLv(uint BookID, byte Oldlevel, uint HeroId)
         {
             return false;
         }
 
-        public bool ChackOldHeroHavePointByFreeing(uint BookID, int feeling, uint HeroId)
+        public bool CheckOldHeroHavePointByFeeling(uint BookID, int feeling, uint HeroId)
         {
             return false;
         }
@@ -2380,13 +2380,13 @@ namespace TELRELIN.Data {
             foreach (DB_LIMITPOINT_DATA data in LimitPointData)
             {
                 DB_LIMITPOINT_DATA idata;
-                if (!this.m_LiminPointData.TryGetValue(data.Vestiges_id, out idata))
+                if (!this.m_LimitPointData.TryGetValue(data.Vestiges_id, out idata))
                 {
-                    this.m_LiminPointData.Add(data.Vestiges_id, data);
+                    this.m_LimitPointData.Add(data.Vestiges_id, data);
                 }
                 else if (data.UpdataTime > idata.UpdataTime)
                 {
-                    this.m_LiminPointData[data.Vestiges_id] = data;
+                    this.m_LimitPointData[data.Vestiges_id] = data;
                 }
             }
         }
