@@ -231,7 +231,7 @@ namespace TELRELIN.Data {
 
         public int GetEnergyLimit()
         {
-            return (int)_EXPDATA_.g_EnergyLimit.GetExp((int)m_iLevel);
+            return (int)_EXPDATA_.g_EnergyLimit.GetExp(m_iLevel);
         }
 
         /// <summary>
@@ -423,8 +423,8 @@ namespace TELRELIN.Data {
         public void SetLevel(int cLevel)
         {
             m_iLevel = cLevel;
-            m_lExpLowerBoundary = _EXPDATA_.g_PlayerExp.GetExp((int)cLevel);
-            m_lExpHigherBoundary = _EXPDATA_.g_PlayerExp.GetExp((int)(byte)(cLevel + 1));
+            m_lExpLowerBoundary = _EXPDATA_.g_PlayerExp.GetExp(cLevel);
+            m_lExpHigherBoundary = _EXPDATA_.g_PlayerExp.GetExp((byte)(cLevel + 1));
         }
         /// <summary>
         /// The branches are checked in order. Negative experience resets to level 1. Reaching the
@@ -447,11 +447,11 @@ namespace TELRELIN.Data {
             }
             else if (lExp < 0)
             {
-                m_iLevel = (int)_EXPDATA_.g_PlayerExp.FindLevel(m_lExp);
+                m_iLevel = _EXPDATA_.g_PlayerExp.FindLevel(m_lExp);
             }
-            else if (m_lExp >= _EXPDATA_.g_PlayerExp.GetExp((int)(byte)(m_iLevel + 2)))
+            else if (m_lExp >= _EXPDATA_.g_PlayerExp.GetExp((byte)(m_iLevel + 2)))
             {
-                m_iLevel = (int)_EXPDATA_.g_PlayerExp.FindLevel(m_lExp);
+                m_iLevel = _EXPDATA_.g_PlayerExp.FindLevel(m_lExp);
                 // AP is brought up to date before the refill so that m_lLastAPTime moves forward.
                 // The recovered value is then replaced by the energy limit of the new level.
                 GetRealAP();
@@ -460,7 +460,7 @@ namespace TELRELIN.Data {
                 // the loss branches above the level changes but the boundaries do not.
                 SetLevel(m_iLevel);
             }
-            else if (m_lExp >= _EXPDATA_.g_PlayerExp.GetExp((int)(byte)(m_iLevel + 1)))
+            else if (m_lExp >= _EXPDATA_.g_PlayerExp.GetExp((byte)(m_iLevel + 1)))
             {
                 m_iLevel++;
                 GetRealAP();
@@ -491,20 +491,20 @@ namespace TELRELIN.Data {
         /// </summary>
         public int GetHeroLimit()
         {
-            return Convert.ToInt32(_EXPDATA_.g_HeroLimit.GetExp((int)m_iLevel)) + m_nHeroExpand * 5;
+            return Convert.ToInt32(_EXPDATA_.g_HeroLimit.GetExp(m_iLevel)) + m_nHeroExpand * 5;
         }
         public int GetEquipLimit()
         {
-            return Convert.ToInt32(_EXPDATA_.g_EquipLimit.GetExp((int)m_iLevel)) + m_nEquipExpand * 5;
+            return Convert.ToInt32(_EXPDATA_.g_EquipLimit.GetExp(m_iLevel)) + m_nEquipExpand * 5;
         }
 
         public int GetMaxItemLimit()
         {
-            return _GAMEDATA_<uint, _GAMEVAL_>.GetData((uint)2).Val1;
+            return _GAMEDATA_<uint, _GAMEVAL_>.GetData(2).Val1;
         }
 
         public int GetMaxFriendLimitEx() {
-            return _GAMEDATA_<uint, _GAMEVAL_>.GetData((uint)3).Val1;
+            return _GAMEDATA_<uint, _GAMEVAL_>.GetData(3).Val1;
         }
 
         public int GetEnergyResumeTimesLimit() {
@@ -544,7 +544,7 @@ namespace TELRELIN.Data {
         }
         public long GetFriendLimit()
         {
-            return _EXPDATA_.g_FriendLimit.GetExp((int)m_iLevel) + m_nFriendLimitEx;
+            return _EXPDATA_.g_FriendLimit.GetExp(m_iLevel) + m_nFriendLimitEx;
         }
         /// <summary>
         /// Add throws ArgumentException on a duplicate pFriendID. LoadGovernment, GetAward,
@@ -755,45 +755,45 @@ namespace TELRELIN.Data {
             string stkey = string.Empty;
             if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 1)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1024).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1024).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 2)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1025).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1025).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 3)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1026).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1026).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 4)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1027).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1027).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 5)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1028).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1028).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 6)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1029).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1029).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 7)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1030).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1030).pString;
             }
-            else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", (int)1) == 9)
+            else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 9)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1032).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1032).pString;
             }
-            else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", (int)1) == 10)
+            else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 10)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)487).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(487).pString;
             }
             if (stkey != string.Empty)
             {
                 return stkey;
             }
-            return _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)497).pString;
+            return _GAMEDATA_<uint, _STRINGDATA_>.GetData(497).pString;
         }
 
         public List<M2C_DB_FRIEND_DATA> GetMate()
@@ -1560,7 +1560,7 @@ namespace TELRELIN.Data {
         {
             // Uses the same capacity formula as GetHeroLimit but compares as long, without the int
             // conversion.
-            return m_Heros.Count + num > _EXPDATA_.g_HeroLimit.GetExp((int)m_iLevel) + m_nHeroExpand * 5;
+            return m_Heros.Count + num > _EXPDATA_.g_HeroLimit.GetExp(m_iLevel) + m_nHeroExpand * 5;
         }
 
         /// <summary>
@@ -1568,7 +1568,7 @@ namespace TELRELIN.Data {
         /// </summary>
         public bool IsEquipFull(int num = 0)
         {
-            return this.GetNoSetEquipS().Count + num > _EXPDATA_.g_EquipLimit.GetExp((int)this.m_iLevel) + (this.m_nEquipExpand * 5);
+            return this.GetNoSetEquipS().Count + num > _EXPDATA_.g_EquipLimit.GetExp(this.m_iLevel) + (this.m_nEquipExpand * 5);
         }
 
         /// <summary>
@@ -1622,45 +1622,45 @@ namespace TELRELIN.Data {
             string stkey = string.Empty;
             if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 1)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1024).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1024).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 2)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1025).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1025).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 3)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1026).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1026).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 4)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1027).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1027).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 5)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1028).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1028).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 6)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1029).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1029).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 7)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1030).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1030).pString;
             }
-            else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", (int)1) == 9)
+            else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 9)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1032).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1032).pString;
             }
-            else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", (int)1) == 10)
+            else if (UnityEngine.PlayerPrefs.GetInt("FriendOrder", 1) == 10)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)487).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(487).pString;
             }
             if (stkey != string.Empty)
             {
                 return stkey;
             }
-            return _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)497).pString;
+            return _GAMEDATA_<uint, _STRINGDATA_>.GetData(497).pString;
         }
 
         /// <summary>
@@ -1673,46 +1673,46 @@ namespace TELRELIN.Data {
             string stkey = string.Empty;
             if (UnityEngine.PlayerPrefs.GetInt("HeroOrder", 1) == 1)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1024).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1024).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("HeroOrder", 1) == 2)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1025).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1025).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("HeroOrder", 1) == 3)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1026).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1026).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("HeroOrder", 1) == 4)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1027).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1027).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("HeroOrder", 1) == 5)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1028).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1028).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("HeroOrder", 1) == 6)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1029).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1029).pString;
             }
             else if (UnityEngine.PlayerPrefs.GetInt("HeroOrder", 1) == 7)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1030).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1030).pString;
             }
-            else if (UnityEngine.PlayerPrefs.GetInt("HeroOrder", (int)1) == 9)
+            else if (UnityEngine.PlayerPrefs.GetInt("HeroOrder", 1) == 9)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)1032).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(1032).pString;
             }
-            else if (UnityEngine.PlayerPrefs.GetInt("HeroOrder", (int)1) == 10)
+            else if (UnityEngine.PlayerPrefs.GetInt("HeroOrder", 1) == 10)
             {
-                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)487).pString;
+                stkey = _GAMEDATA_<uint, _STRINGDATA_>.GetData(487).pString;
             }
 
             if (stkey != string.Empty)
             {
                 return stkey;
             }
-            return _GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)497).pString;
+            return _GAMEDATA_<uint, _STRINGDATA_>.GetData(497).pString;
         }
 
         /// <summary>
@@ -1773,9 +1773,9 @@ namespace TELRELIN.Data {
                     continue;
                 }
                 int level = db_hero_data.level;
-                int num2 = data.nHP + Convert.ToInt32(Math.Round((double)(data.fHPRate * level)));
-                int num3 = data.nDEF + Convert.ToInt32(Math.Round((double)(data.fDEFRate * level)));
-                int num4 = data.nATK + Convert.ToInt32(Math.Round((double)(data.fATKRate * level)));
+                int num2 = data.nHP + Convert.ToInt32(Math.Round(data.fHPRate * level));
+                int num3 = data.nDEF + Convert.ToInt32(Math.Round(data.fDEFRate * level));
+                int num4 = data.nATK + Convert.ToInt32(Math.Round(data.fATKRate * level));
                 int num5 = 0;
                 switch (data.eProfessionType)
                 {
@@ -2017,15 +2017,15 @@ namespace TELRELIN.Data {
                 // or less are left out. Labels are joined with a single space.
                 if (dbActivityData.param0 > 100)
                 {
-                    str += string.Format(_GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)531).pString, dbActivityData.param0 / 100f);
+                    str += string.Format(_GAMEDATA_<uint, _STRINGDATA_>.GetData(531).pString, dbActivityData.param0 / 100f);
                 }
                 if (dbActivityData.param1 > 100)
                 {
-                    str += str != string.Empty ? " " + string.Format(_GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)532).pString, dbActivityData.param1 / 100f) : string.Format(_GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)532).pString, dbActivityData.param1 / 100f);
+                    str += str != string.Empty ? " " + string.Format(_GAMEDATA_<uint, _STRINGDATA_>.GetData(532).pString, dbActivityData.param1 / 100f) : string.Format(_GAMEDATA_<uint, _STRINGDATA_>.GetData(532).pString, dbActivityData.param1 / 100f);
                 }
                 if (dbActivityData.param2 > 100)
                 {
-                    str += str != string.Empty ? " " + string.Format(_GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)533).pString, dbActivityData.param2 / 100f) : string.Format(_GAMEDATA_<uint, _STRINGDATA_>.GetData((uint)533).pString, dbActivityData.param2 / 100f);
+                    str += str != string.Empty ? " " + string.Format(_GAMEDATA_<uint, _STRINGDATA_>.GetData(533).pString, dbActivityData.param2 / 100f) : string.Format(_GAMEDATA_<uint, _STRINGDATA_>.GetData(533).pString, dbActivityData.param2 / 100f);
                 }
                 return str;
             }
@@ -2427,29 +2427,29 @@ namespace TELRELIN.Data {
                 return numArray;
             }
             int level = hero.level;
-            if (((byte)hero.rank) >= 2)
+            if (hero.rank >= 2)
             {
                 level += 30;
             }
-            if (((byte)hero.rank) >= 3)
+            if (hero.rank >= 3)
             {
                 level += 40;
             }
-            if (((byte)hero.rank) >= 4)
+            if (hero.rank >= 4)
             {
                 level += 50;
             }
-            if (((byte)hero.rank) >= 5)
+            if (hero.rank >= 5)
             {
                 level += 60;
             }
-            if (((byte)hero.rank) >= 6)
+            if (hero.rank >= 6)
             {
                 level += 70;
             }
-            int num2 = data.nHP + Convert.ToInt32(Math.Round((double)(data.fHPRate * level)));
-            int num3 = data.nDEF + Convert.ToInt32(Math.Round((double)(data.fDEFRate * level)));
-            int num4 = data.nATK + Convert.ToInt32(Math.Round((double)(data.fATKRate * level)));
+            int num2 = data.nHP + Convert.ToInt32(Math.Round(data.fHPRate * level));
+            int num3 = data.nDEF + Convert.ToInt32(Math.Round(data.fDEFRate * level));
+            int num4 = data.nATK + Convert.ToInt32(Math.Round(data.fATKRate * level));
             numArray[0] = num2;
             numArray[1] = num4;
             numArray[2] = num3;
@@ -2478,28 +2478,28 @@ namespace TELRELIN.Data {
                 return numArray;
             }
             int cLevel = equip.cLevel;
-            if (((byte)equip.cRank) >= 2)
+            if (equip.cRank >= 2)
             {
                 cLevel += 10;
             }
-            if (((byte)equip.cRank) >= 3)
+            if (equip.cRank >= 3)
             {
                 cLevel += 20;
             }
-            if (((byte)equip.cRank) >= 4)
+            if (equip.cRank >= 4)
             {
                 cLevel += 30;
             }
-            if (((byte)equip.cRank) >= 5)
+            if (equip.cRank >= 5)
             {
                 cLevel += 40;
             }
-            if (((byte)equip.cRank) >= 6)
+            if (equip.cRank >= 6)
             {
                 cLevel += 50;
             }
-            int num2 = data.nDEF + Convert.ToInt32(Math.Round((double)(data.fDEFRate * cLevel)));
-            int num3 = data.nATK + Convert.ToInt32(Math.Round((double)(data.fATKRate * cLevel)));
+            int num2 = data.nDEF + Convert.ToInt32(Math.Round(data.fDEFRate * cLevel));
+            int num3 = data.nATK + Convert.ToInt32(Math.Round(data.fATKRate * cLevel));
             numArray[0] = num3;
             numArray[1] = num2;
             return numArray;
@@ -2924,7 +2924,7 @@ namespace TELRELIN.Data {
         {
             // At the level cap and not rank 5. The check is exact, so a rank above 5 counts as
             // upgradable.
-            if ((dbEquipData.cLevel == dbEquipData.GetLevelLimit()) && (((byte)dbEquipData.cRank) != 5))
+            if ((dbEquipData.cLevel == dbEquipData.GetLevelLimit()) && (dbEquipData.cRank != 5))
             {
                 return true;
             }
