@@ -212,7 +212,7 @@ public class EquipCard : BaseWnd
     private void MoveCardToCenter()
     {
         GetComponent<TweenPosition>().enabled = false;
-        transform.localPosition = new Vector3(0, 0, 0);
+        transform.localPosition = Vector3.zero;
     }
 
     /// <summary>

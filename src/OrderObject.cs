@@ -80,7 +80,7 @@ public class OrderObject : MonoBehaviour
         var orderobject = GData.dataLoadManager.LoadUI<OrderObject>("THSGUIEx/Other/OrderObject", true);
 		orderobject.transform.SetParent(parentTransform);
 		orderobject.transform.localPosition = localPosition;
-		orderobject.m_Block.transform.position = new Vector3(0f, 0f, 0f);
+		orderobject.m_Block.transform.position = Vector3.zero;
 		orderobject.m_Block.transform.localPosition = new Vector3(orderobject.m_Block.transform.localPosition.x, orderobject.m_Block.transform.localPosition.y, 10);
 		orderobject.m_OrderType = orderType;
 		orderobject.m_OrderAction = orderAction;

@@ -8,7 +8,7 @@ namespace TELRELIN.Data {
     using TELRELIN.Network.Protocols.GameClient.GameServer;
 
     public class PlayerParams {
-        private const long AddTimeSpansTicks = 600000000L * 3L;
+        private const long AddTimeSpansTicks = TimeSpan.TicksPerMinute * 3L;
 
         public C2M_ChangeMapJoinBattle m_ChangeMapJoinBattle;
         public C2M_ChangeMapPVPBattle m_ChangeMapPVPBattle;
@@ -2401,7 +2401,7 @@ namespace TELRELIN.Data {
             {
                 return false;
             }
-            this.m_ClickBtnTick = DateTime.Now.Ticks + (sec * 10000000L);
+            this.m_ClickBtnTick = DateTime.Now.Ticks + (sec * TimeSpan.TicksPerSecond);
             return true;
         }
 
@@ -2700,14 +2700,14 @@ namespace TELRELIN.Data {
 
         /// <summary>
         /// Returns a tutorial step code for a flag that is not yet set, and 0 when the flag is
-        /// already set or has no code. Flags of 0x1000 and above also stay at 0 until bit 0x100 of
-        /// the tutorial mask has been set.
+        /// already set or has no code. Flags from ENTER_HEROF up also stay at 0 until BEGINBATTLE
+        /// has been set in the tutorial mask.
         /// </summary>
         public uint CheckTutorFlag(C2M_SendTutorFlag.TUTOR_FLAG checkFlag)
         {
             if ((this.m_lTutorFlag & ((long)checkFlag)) == 0L)
             {
-                if ((((long)checkFlag) >= 0x1000L) && ((this.m_lTutorFlag & 0x100L) == 0L))
+                if ((checkFlag >= C2M_SendTutorFlag.TUTOR_FLAG.ENTER_HEROF) && ((this.m_lTutorFlag & (long)C2M_SendTutorFlag.TUTOR_FLAG.BEGINBATTLE) == 0L))
                 {
                     return 0;
                 }
