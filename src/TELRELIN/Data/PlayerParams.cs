@@ -160,8 +160,7 @@ namespace TELRELIN.Data {
 
         public int GetFeeling(long uid) {
             foreach (KeyValuePair<long, DB_HERO_DATA> pair in this.m_Heros) {
-                long key = pair.Value.lUniqueID;
-                if (key.Equals(uid)) {
+                if (pair.Value.lUniqueID == uid) {
                     return pair.Value.nFeeling;
                 }
             }
@@ -184,8 +183,7 @@ namespace TELRELIN.Data {
             {
                 return item;
             }
-            int cRank = Equip.cRank;
-            switch (cRank)
+            switch (Equip.cRank)
             {
                 case 1:
                     {
@@ -259,23 +257,21 @@ namespace TELRELIN.Data {
             // back every 180 seconds. With 10 minutes since lLastAPTime that gives nCount = 3 and
             // moves the anchor forward by 9 minutes, which keeps the leftover minute toward the
             // next point.
-            long lTimeNow = lNowTicks;
-            long lTimeTick = lLastAPTime;
             nRealAP = nAP;
-            lNowSpansTicks = lTimeNow;
+            lNowSpansTicks = lNowTicks;
 
             int nCount = 0;
             // A last-AP time of zero or less counts as one elapsed span. That grants one point at
             // once and returns true, so a fresh record also gets its anchor set.
-            if (lTimeTick > 0)
+            if (lLastAPTime > 0)
             {
                 // When the server clock is at or behind the stored tick, nCount stays 0. The
                 // method then returns false and the caller keeps the old AP and anchor.
-                if (lTimeNow > lTimeTick)
+                if (lNowTicks > lLastAPTime)
                 {
                     // The tick difference divided by the span is cast to int. A gap longer than
                     // about 2^31 spans would overflow this count.
-                    nCount = (int)((lTimeNow - lTimeTick) / AddTimeSpansTicks);
+                    nCount = (int)((lNowTicks - lLastAPTime) / AddTimeSpansTicks);
                     lNowSpansTicks = lLastAPTime + (nCount * AddTimeSpansTicks);
                 }
             }
@@ -305,7 +301,7 @@ namespace TELRELIN.Data {
                 // cap.
                 if (nRealAP > nMaxAP)
                 {
-                    lNowSpansTicks = lTimeNow;
+                    lNowSpansTicks = lNowTicks;
                 }
 
                 return true;
@@ -798,8 +794,7 @@ namespace TELRELIN.Data {
 
         public List<M2C_DB_FRIEND_DATA> GetMate()
         {
-            List<M2C_DB_FRIEND_DATA> list = new List<M2C_DB_FRIEND_DATA>();
-            return list;
+            return new List<M2C_DB_FRIEND_DATA>();
         }
 
         public void LoadHeroBook(DB_HEROBOOK_DATA[] data)
@@ -871,7 +866,7 @@ namespace TELRELIN.Data {
 
         public List<M2C_DB_MAIL_DATA> GetMail()
         {
-            List<M2C_DB_MAIL_DATA> tempList = m_Mails.Values.ToList().ConvertAll(r => r);
+            List<M2C_DB_MAIL_DATA> tempList = m_Mails.Values.ToList();
             tempList.Sort(delegate (M2C_DB_MAIL_DATA x, M2C_DB_MAIL_DATA y) { return y.SendTime.CompareTo(x.SendTime); });
             return tempList;
         }
@@ -881,7 +876,7 @@ namespace TELRELIN.Data {
             // A mail counts as holding an award if either attachment's first slot is non-zero, it
             // is less than 30 days old by server time, and it has not been claimed. Mails are
             // sorted newest first.
-            List<M2C_DB_MAIL_DATA> tempList = m_Mails.Values.ToList().ConvertAll(r => r).FindAll(r => (r.get1[0] != 0 || r.get2[0] != 0) && r.SendTime.AddDays(30) > GData.ServerTime && !r.IsGetAward());
+            List<M2C_DB_MAIL_DATA> tempList = m_Mails.Values.ToList().FindAll(r => (r.get1[0] != 0 || r.get2[0] != 0) && r.SendTime.AddDays(30) > GData.ServerTime && !r.IsGetAward());
             tempList.Sort(delegate (M2C_DB_MAIL_DATA x, M2C_DB_MAIL_DATA y) { return y.SendTime.CompareTo(x.SendTime); });
             return tempList;
         }
@@ -889,7 +884,7 @@ namespace TELRELIN.Data {
         {
             // Mails whose two attachment slots are both empty. Age and claim state are not
             // checked.
-            List<M2C_DB_MAIL_DATA> tempList = m_Mails.Values.ToList().ConvertAll(r => r).FindAll(r => r.get1[0] == 0 && r.get2[0] == 0);
+            List<M2C_DB_MAIL_DATA> tempList = m_Mails.Values.ToList().FindAll(r => r.get1[0] == 0 && r.get2[0] == 0);
             tempList.Sort(delegate (M2C_DB_MAIL_DATA x, M2C_DB_MAIL_DATA y) { return y.SendTime.CompareTo(x.SendTime); });
             return tempList;
         }
@@ -1052,7 +1047,7 @@ namespace TELRELIN.Data {
 
                 case _AWARDDATA_.AwardFinType.GIFTCODE:
                     {
-                        DB_AWARD_RECORD dbData = new DB_AWARD_RECORD();
+                        DB_AWARD_RECORD dbData;
                         if (m_AwardRecords.TryGetValue(2, out dbData))
                         {
                             Count = dbData.Count;
@@ -1603,7 +1598,7 @@ namespace TELRELIN.Data {
 
         public List<M2C_DB_CHECKFRIEND_DATA> GetCheckFriendList()
         {
-            List<M2C_DB_CHECKFRIEND_DATA> list = this.m_CheckFriendList.Values.ToList().ConvertAll<M2C_DB_CHECKFRIEND_DATA>(r => r);
+            List<M2C_DB_CHECKFRIEND_DATA> list = this.m_CheckFriendList.Values.ToList();
             list.Sort(delegate (M2C_DB_CHECKFRIEND_DATA x, M2C_DB_CHECKFRIEND_DATA y) {
                 return y.lUniqueID.CompareTo(x.lUniqueID);
             });
@@ -1611,7 +1606,7 @@ namespace TELRELIN.Data {
         }
         public List<M2C_DB_CHECKFRIEND_DATA> GetCheckAddFriendList()
         {
-            List<M2C_DB_CHECKFRIEND_DATA> list = this.m_CheckAddFriendList.Values.ToList().ConvertAll<M2C_DB_CHECKFRIEND_DATA>(r => r);
+            List<M2C_DB_CHECKFRIEND_DATA> list = this.m_CheckAddFriendList.Values.ToList();
             list.Sort(delegate (M2C_DB_CHECKFRIEND_DATA x, M2C_DB_CHECKFRIEND_DATA y) {
                 return y.lUniqueID.CompareTo(x.lUniqueID);
             });
@@ -1828,7 +1823,7 @@ namespace TELRELIN.Data {
         /// <returns></returns>
         public List<DB_ITEM_DATA> GetFragmentList(_ITEMDATA_.ITEMTYPE Type)
         {
-            List<DB_ITEM_DATA> tempdblList = m_Items.Values.ToList().ConvertAll<DB_ITEM_DATA>(r => r);
+            List<DB_ITEM_DATA> tempdblList = m_Items.Values.ToList();
             List<DB_ITEM_DATA> fragmentDblList = new List<DB_ITEM_DATA>();
             foreach (DB_ITEM_DATA fragment in tempdblList)
             {
@@ -2208,7 +2203,7 @@ namespace TELRELIN.Data {
 
         public bool DeleteEquip(long[] equipS) {
             foreach (long equipId in equipS) {
-                DB_EQUIP_DATA dataKey = new DB_EQUIP_DATA();
+                DB_EQUIP_DATA dataKey;
                 if (m_Equips.TryGetValue(equipId, out dataKey)) {
                     m_Equips.Remove(equipId);
                 }
@@ -2276,14 +2271,12 @@ namespace TELRELIN.Data {
             List<DB_ITEM_DATA> list = new List<DB_ITEM_DATA>();
             foreach (DB_ITEM_DATA data in itemData)
             {
-                DB_ITEM_DATA itemKey = new DB_ITEM_DATA();
+                DB_ITEM_DATA itemKey;
                 if (this.m_Items.TryGetValue(data.lUniqueID, out itemKey))
                 {
-                    int num = 0;
                     if (data.Num > itemKey.Num)
                     {
-                        num = data.Num - itemKey.Num;
-                        list.Add(DB_ITEM_DATA.CreateItem(data.ItemID, num, 0L));
+                        list.Add(DB_ITEM_DATA.CreateItem(data.ItemID, data.Num - itemKey.Num, 0L));
                     }
                     this.m_Items.Remove(data.lUniqueID);
                     this.m_Items.Add(data.lUniqueID, data);
@@ -2305,7 +2298,7 @@ namespace TELRELIN.Data {
         {
             if (this.m_Items.ContainsKey(itemData_id))
             {
-                DB_ITEM_DATA db_item_data2 = new DB_ITEM_DATA();
+                DB_ITEM_DATA db_item_data2;
                 if (this.m_Items.TryGetValue(itemData_id, out db_item_data2))
                 {
                     db_item_data2.Num--;
@@ -2317,7 +2310,7 @@ namespace TELRELIN.Data {
         {
             if (this.m_Items.ContainsKey(itemData_id))
             {
-                DB_ITEM_DATA db_item_data2 = new DB_ITEM_DATA();
+                DB_ITEM_DATA db_item_data2;
                 if (this.m_Items.TryGetValue(itemData_id, out db_item_data2))
                 {
                     db_item_data2.Num = num;
@@ -2523,12 +2516,7 @@ namespace TELRELIN.Data {
         /// </summary>
         public bool GetEquipLock(DB_EQUIP_DATA dbEquipData)
         {
-            bool flag = false;
-            if ((dbEquipData.flag & 2147483648L) != 0L)
-            {
-                flag = true;
-            }
-            return flag;
+            return (dbEquipData.flag & 2147483648L) != 0L;
         }
 
         public string GetEquipRankSprite(byte cByte)
@@ -2896,7 +2884,7 @@ namespace TELRELIN.Data {
                 return false;
             }
             // Hero and equipment pairs are kept as "heroUID-equipUID" in their own seen list.
-            return !this.GetTempData("HeroEquip").Contains(string.Concat(new object[] { "/", dbHeroData.lUniqueID, "-", dbEquipData.lUniqueID, "/" }));
+            return !this.GetTempData("HeroEquip").Contains("/" + dbHeroData.lUniqueID + "-" + dbEquipData.lUniqueID + "/");
         }
 
         public bool IsHaveNewEquipData()
@@ -3005,7 +2993,6 @@ namespace TELRELIN.Data {
                 minValue = DateTime.MinValue;
                 temp = minValue.ToString("yyyy-MM-dd HH:mm:ss");
             }
-            minValue = new DateTime();
             DateTime.TryParse(temp, out minValue);
             return minValue;
         }
