@@ -124,21 +124,21 @@ namespace TELRELIN.Data {
         public DateTime m_BirthDate = DateTime.MinValue;
 
         /// <summary>
-        /// Resource produced at factory units per hour from start time f to time, truncated toward
-        /// zero and clamped to 0..limit. Example: f=0, time=1800, factory=100 gives 50.
+        /// Resource produced at factory units per hour from startTime to time, truncated toward
+        /// zero and clamped to 0..limit. Example: startTime=0, time=1800, factory=100 gives 50.
         /// </summary>
-        private long GetResource(float f, int factory, long limit, float time)
+        private long GetResource(float startTime, int factory, long limit, float time)
         {
-            long item = (long)(((((time - f) * factory) / 3600f)));
-            if (item > limit)
+            long amount = (long)(((((time - startTime) * factory) / 3600f)));
+            if (amount > limit)
             {
-                item = limit;
+                amount = limit;
             }
-            else if (item < 0L)
+            else if (amount < 0L)
             {
-                item = 0L;
+                amount = 0L;
             }
-            return item;
+            return amount;
         }
 
         /// <summary>
@@ -146,16 +146,16 @@ namespace TELRELIN.Data {
         /// from now grows by add. If the output at the current real time is over limit, the excess
         /// beyond limit is taken off add first.
         /// </summary>
-        private long AddResource(float f, long add, int factory, long limit)
+        private long AddResource(float startTime, long add, int factory, long limit)
         {
-            long item = (long)((((UnityEngine.Time.realtimeSinceStartup - f) * factory) / 3600f));
-            if (item > limit)
+            long amount = (long)((((UnityEngine.Time.realtimeSinceStartup - startTime) * factory) / 3600f));
+            if (amount > limit)
             {
-                add += limit - item;
+                add += limit - amount;
             }
             // The float result is cast to long, so sub-second precision in the start time is lost.
             // A zero factory makes this a division by zero in float arithmetic.
-            return (long)(f + ((((-add * 3600f)) / factory)));
+            return (long)(startTime + ((((-add * 3600f)) / factory)));
         }
 
         public int GetFeeling(long uid) {
@@ -173,58 +173,58 @@ namespace TELRELIN.Data {
         /// </summary>
         public int GetEquipMaxLevel(DB_EQUIP_DATA Equip)
         {
-            int item = 0;
+            int maxLevel = 0;
             if (Equip == null)
             {
-                return item;
+                return maxLevel;
             }
             _EQUIPDATA_ data = _GAMEDATA_<uint, _EQUIPDATA_>.GetData(Equip.uEquipID);
             if (data == null)
             {
-                return item;
+                return maxLevel;
             }
             switch (Equip.cRank)
             {
                 case 1:
                     {
-                        item = 10;
+                        maxLevel = 10;
                     }
                     break;
 
                 case 2:
                     {
-                        item = 20;
+                        maxLevel = 20;
                     }
                     break;
 
                 case 3:
                     {
-                        item = 30;
+                        maxLevel = 30;
                     }
                     break;
 
                 case 4:
                     {
-                        item = 40;
+                        maxLevel = 40;
                     }
                     break;
 
                 case 5:
                     {
-                        item = 50;
+                        maxLevel = 50;
                     }
                     break;
 
                 case 6:
                     {
-                        item = 60;
+                        maxLevel = 60;
                     }
                     break;
 
                 default:
                     break;
             }
-            return item;
+            return maxLevel;
         }
 
         public int GetEnergyLimit()
@@ -474,13 +474,13 @@ namespace TELRELIN.Data {
         }
 
         public long GetGovernmentMaxID() {
-            long num = 0L;
-            foreach (DB_GOVERNMENT_DATA info in this.m_GovernmentList.Values) {
-                if (info.id > num) {
-                    num = info.id;
+            long maxID = 0L;
+            foreach (DB_GOVERNMENT_DATA government in this.m_GovernmentList.Values) {
+                if (government.id > maxID) {
+                    maxID = government.id;
                 }
             }
-            return num;
+            return maxID;
         }
         /// <summary>
         /// Base capacity for the level from the table, plus 5 slots for each purchased expansion.
@@ -698,23 +698,23 @@ namespace TELRELIN.Data {
 
         public void LoadActivityLogData(M2C_ACTIVITYLOG_DATA[] dbData)
         {
-            M2C_ACTIVITYLOG_DATA dbData2 = null;
-            int num = 0;
-            foreach (M2C_ACTIVITYLOG_DATA data2 in dbData)
+            M2C_ACTIVITYLOG_DATA existing = null;
+            int logKey = 0;
+            foreach (M2C_ACTIVITYLOG_DATA log in dbData)
             {
                 // The composite key is the activity id times 0xffff plus the battle id. It is only
                 // unique while battle ids stay below 65535. The int product can overflow before
                 // the cast to uint.
-                num = (data2.nActivityID * 0xffff) + data2.nBattleID;
+                logKey = (log.nActivityID * 0xffff) + log.nBattleID;
                 // Duplicate keys keep the entry already stored and raise its score in place to the
                 // best seen. The list is not cleared first, so repeated loads merge.
-                if (!this.m_ActivityLogList.TryGetValue((uint)num, out dbData2))
+                if (!this.m_ActivityLogList.TryGetValue((uint)logKey, out existing))
                 {
-                    this.m_ActivityLogList.Add((uint)num, data2);
+                    this.m_ActivityLogList.Add((uint)logKey, log);
                 }
-                else if (data2.cScore > dbData2.cScore)
+                else if (log.cScore > existing.cScore)
                 {
-                    dbData2.cScore = data2.cScore;
+                    existing.cScore = log.cScore;
                 }
             }
         }
@@ -964,8 +964,8 @@ namespace TELRELIN.Data {
             for (int i = 0; _GAMEDATA_<uint, _AWARDDATA_>.GetByIndex(i) != null; i++)
             {
                 _AWARDDATA_ award = _GAMEDATA_<uint, _AWARDDATA_>.GetByIndex(i);
-                int num2 = 0;
-                if (this.IsGetAward(award.id, true, ref num2))
+                int count = 0;
+                if (this.IsGetAward(award.id, true, ref count))
                 {
                     list.Add(award.id);
                 }
@@ -976,9 +976,9 @@ namespace TELRELIN.Data {
         public List<uint> FastGetActivityAward()
         {
             List<uint> list = new List<uint>();
-            foreach (DB_ACTIVITYAWARD_DATA db_activityaward_data in this.m_ActivityAwardList)
+            foreach (DB_ACTIVITYAWARD_DATA award in this.m_ActivityAwardList)
             {
-                list.Add(db_activityaward_data.lUniqueID);
+                list.Add(award.lUniqueID);
             }
             return list;
         }
@@ -989,17 +989,17 @@ namespace TELRELIN.Data {
         /// </summary>
         public int GetAllAwardCount()
         {
-            int num = m_ActivityAwardList.Count;
+            int total = m_ActivityAwardList.Count;
             int count = 0;
             foreach (_AWARDDATA_ data in m_GetAwards)
             {
                 if (IsGetAward(data.id, false, ref count))
                 {
-                    num++;
+                    total++;
                 }
             }
 
-            return num;
+            return total;
         }
 
         public List<_AWARDDATA_> GetShowAwardByFinType(byte FinType)
@@ -1047,11 +1047,11 @@ namespace TELRELIN.Data {
 
                 case _AWARDDATA_.AwardFinType.GIFTCODE:
                     {
-                        DB_AWARD_RECORD dbData;
-                        if (m_AwardRecords.TryGetValue(2, out dbData))
+                        DB_AWARD_RECORD record;
+                        if (m_AwardRecords.TryGetValue(2, out record))
                         {
-                            Count = dbData.Count;
-                            if (dbData.Count == data.Finval)
+                            Count = record.Count;
+                            if (record.Count == data.Finval)
                             {
                                 return true;
                             }
@@ -1122,12 +1122,12 @@ namespace TELRELIN.Data {
                     }
                     if (data.Type == _AWARDDATA_.AwardType.ONETIME)
                     {
-                        _MAPDATA_ mapdata2 = _GAMEDATA_<uint, _MAPDATA_>.GetData(data.Finterm);
-                        if (mapdata2 == null)
+                        _MAPDATA_ mapdata = _GAMEDATA_<uint, _MAPDATA_>.GetData(data.Finterm);
+                        if (mapdata == null)
                         {
                             return false;
                         }
-                        if (m_Maps.Values.ToList().Exists(r => r.uMapXID == mapdata2.id))
+                        if (m_Maps.Values.ToList().Exists(r => r.uMapXID == mapdata.id))
                         {
                             Count = 1;
                             return true;
@@ -1297,9 +1297,9 @@ namespace TELRELIN.Data {
                 case _AWARDDATA_.AwardFinType.HERO_RANK_COUNT:
                     // Counts heroes whose rank equals Finterm. Convert.ToByte throws if Finterm is
                     // above 255.
-                    foreach (DB_HERO_DATA db_hero_data in m_Heros.Values)
+                    foreach (DB_HERO_DATA hero in m_Heros.Values)
                     {
-                        if (db_hero_data.rank == Convert.ToByte(data.Finterm))
+                        if (hero.rank == Convert.ToByte(data.Finterm))
                         {
                             Count = Count + 1;
                         }
@@ -1329,12 +1329,12 @@ namespace TELRELIN.Data {
                 case _AWARDDATA_.AwardFinType.HERO_LV:
                     // Count ends up as the level of the last hero scanned with the matching
                     // template id, unless one meets the requirement first and returns.
-                    foreach (DB_HERO_DATA db_hero_data in m_Heros.Values)
+                    foreach (DB_HERO_DATA hero in m_Heros.Values)
                     {
-                        if (db_hero_data.heroID == data.Finterm)
+                        if (hero.heroID == data.Finterm)
                         {
-                            Count = db_hero_data.level;
-                            if (db_hero_data.level >= data.Finval)
+                            Count = hero.level;
+                            if (hero.level >= data.Finval)
                             {
                                 return true;
                             }
@@ -1718,13 +1718,13 @@ namespace TELRELIN.Data {
         {
             Dictionary<int, DB_HERO_DATA> dictionary = new Dictionary<int, DB_HERO_DATA>();
             int key = 0;
-            foreach (DB_HERO_DATA db_hero_data in m_Heros.Values)
+            foreach (DB_HERO_DATA hero in m_Heros.Values)
             {
-                foreach (int num3 in db_hero_data.acParty)
+                foreach (int party in hero.acParty)
                 {
-                    if (num3 == index)
+                    if (party == index)
                     {
-                        dictionary.Add(key, db_hero_data);
+                        dictionary.Add(key, hero);
                         key++;
                         break;
                     }
@@ -1741,11 +1741,11 @@ namespace TELRELIN.Data {
         public int GetPartyHerosTotalForce(int nParty)
         {
             List<DB_HERO_DATA> list = new List<DB_HERO_DATA>();
-            foreach (DB_HERO_DATA item in m_Heros.Values)
+            foreach (DB_HERO_DATA hero in m_Heros.Values)
             {
-                if (item.acParty.ToList().Contains(nParty))
+                if (hero.acParty.ToList().Contains(nParty))
                 {
-                    list.Add(item);
+                    list.Add(hero);
                 }
             }
 
@@ -1760,48 +1760,48 @@ namespace TELRELIN.Data {
         public int GetHerosTotalForce(List<DB_HERO_DATA> dbHeroDataList)
         {
             int totalForce = 0;
-            foreach (DB_HERO_DATA db_hero_data in dbHeroDataList)
+            foreach (DB_HERO_DATA hero in dbHeroDataList)
             {
-                _HERODATA_ data = _GAMEDATA_<uint, _HERODATA_>.GetData(db_hero_data.heroID);
+                _HERODATA_ data = _GAMEDATA_<uint, _HERODATA_>.GetData(hero.heroID);
                 if (data == null)
                 {
                     continue;
                 }
-                int level = db_hero_data.level;
-                int num2 = data.nHP + Convert.ToInt32(Math.Round(data.fHPRate * level));
-                int num3 = data.nDEF + Convert.ToInt32(Math.Round(data.fDEFRate * level));
-                int num4 = data.nATK + Convert.ToInt32(Math.Round(data.fATKRate * level));
-                int num5 = 0;
+                int level = hero.level;
+                int hp = data.nHP + Convert.ToInt32(Math.Round(data.fHPRate * level));
+                int def = data.nDEF + Convert.ToInt32(Math.Round(data.fDEFRate * level));
+                int atk = data.nATK + Convert.ToInt32(Math.Round(data.fATKRate * level));
+                int weight = 0;
                 switch (data.eProfessionType)
                 {
                     case _HERODATA_.ProfessionType.WARRIOR:
-                        num5 = 0x7;
+                        weight = 0x7;
                         break;
 
                     case _HERODATA_.ProfessionType.GSR:
-                        num5 = 0x6;
+                        weight = 0x6;
                         break;
 
                     case _HERODATA_.ProfessionType.SSR:
-                        num5 = 0x9;
+                        weight = 0x9;
                         break;
 
                     case _HERODATA_.ProfessionType.MASTER:
-                        num5 = 0x9;
+                        weight = 0x9;
                         break;
 
                     case _HERODATA_.ProfessionType.PRIEST:
-                        num5 = 0x5;
+                        weight = 0x5;
                         break;
 
                     case _HERODATA_.ProfessionType.FIGHTER:
-                        num5 = 0xa;
+                        weight = 0xa;
                         break;
                 }
                 // Force is HP times a profession weight, plus ATK and DEF. A profession not listed
                 // keeps weight 0, which leaves only ATK plus DEF. Unlike GetHeroBaseAttr, there is
                 // no rank level bonus here.
-                totalForce += ((num2 * num5) + num4) + num3;
+                totalForce += ((hp * weight) + atk) + def;
             }
 
             return totalForce;
@@ -1823,9 +1823,9 @@ namespace TELRELIN.Data {
         /// <returns></returns>
         public List<DB_ITEM_DATA> GetFragmentList(_ITEMDATA_.ITEMTYPE Type)
         {
-            List<DB_ITEM_DATA> tempdblList = m_Items.Values.ToList();
+            List<DB_ITEM_DATA> items = m_Items.Values.ToList();
             List<DB_ITEM_DATA> fragmentDblList = new List<DB_ITEM_DATA>();
-            foreach (DB_ITEM_DATA fragment in tempdblList)
+            foreach (DB_ITEM_DATA fragment in items)
             {
                 if (fragment.ItemData.cType != (int)Type)
                 {
@@ -1848,38 +1848,38 @@ namespace TELRELIN.Data {
         /// </summary>
         public List<DB_ITEM_DATA> GetItemList()
         {
-            List<DB_ITEM_DATA> tempdblList = m_Items.Values.ToList().FindAll(x => x.Num > 0);
-            tempdblList.Sort(delegate (DB_ITEM_DATA x, DB_ITEM_DATA y) {
+            List<DB_ITEM_DATA> heldItems = m_Items.Values.ToList().FindAll(x => x.Num > 0);
+            heldItems.Sort(delegate (DB_ITEM_DATA x, DB_ITEM_DATA y) {
                 return x.lUniqueID.CompareTo(y.lUniqueID);
             });
-            List<DB_ITEM_DATA> fragmentDblList = new List<DB_ITEM_DATA>();
-            foreach (DB_ITEM_DATA item in tempdblList)
+            List<DB_ITEM_DATA> itemList = new List<DB_ITEM_DATA>();
+            foreach (DB_ITEM_DATA item in heldItems)
             {
-                int num = item.Num;
+                int left = item.Num;
                 while (true)
                 {
-                    DB_ITEM_DATA item2 = new DB_ITEM_DATA();
-                    item2.lUniqueID = item.lUniqueID;
-                    item2.PlayerID = item.PlayerID;
-                    item2.ItemID = item.ItemID;
-                    item2.cFlag = item.cFlag;
-                    if (num / (int)_GAMEDATA_<uint, _ITEMDATA_>.GetData(item.ItemID).Stack >= 1)
+                    DB_ITEM_DATA entry = new DB_ITEM_DATA();
+                    entry.lUniqueID = item.lUniqueID;
+                    entry.PlayerID = item.PlayerID;
+                    entry.ItemID = item.ItemID;
+                    entry.cFlag = item.cFlag;
+                    if (left / (int)_GAMEDATA_<uint, _ITEMDATA_>.GetData(item.ItemID).Stack >= 1)
                     {
-                        item2.Num = (int)_GAMEDATA_<uint, _ITEMDATA_>.GetData(item.ItemID).Stack;
-                        fragmentDblList.Add(item2);
-                        num -= (int)_GAMEDATA_<uint, _ITEMDATA_>.GetData(item.ItemID).Stack;
+                        entry.Num = (int)_GAMEDATA_<uint, _ITEMDATA_>.GetData(item.ItemID).Stack;
+                        itemList.Add(entry);
+                        left -= (int)_GAMEDATA_<uint, _ITEMDATA_>.GetData(item.ItemID).Stack;
                         continue;
                     }
-                    if (num == 0)
+                    if (left == 0)
                     {
                         break;
                     }
-                    item2.Num = num;
-                    fragmentDblList.Add(item2);
+                    entry.Num = left;
+                    itemList.Add(entry);
                     break;
                 }
             }
-            return fragmentDblList;
+            return itemList;
         }
 
         /// <summary>
@@ -1888,19 +1888,19 @@ namespace TELRELIN.Data {
         /// </summary>
         public uint GetFragmentStackNum(_ITEMDATA_.ITEMTYPE Type)
         {
-            List<DB_ITEM_DATA> tempdblList = m_Items.Values.ToList().FindAll(x => x.Num > 0);
-            uint num = 0;
-            foreach (DB_ITEM_DATA item in tempdblList)
+            List<DB_ITEM_DATA> heldItems = m_Items.Values.ToList().FindAll(x => x.Num > 0);
+            uint slots = 0;
+            foreach (DB_ITEM_DATA item in heldItems)
             {
                 if (item.ItemData.cType != (int)Type)
                 {
                     continue;
                 }
 
-                num++;
+                slots++;
             }
 
-            return num;
+            return slots;
         }
 
         /// <summary>
@@ -1910,37 +1910,37 @@ namespace TELRELIN.Data {
         /// </summary>
         public uint GetItemStackNum()
         {
-            List<DB_ITEM_DATA> tempdblList = m_Items.Values.ToList().FindAll(x => x.Num > 0);
-            uint num = 0;
-            foreach (DB_ITEM_DATA item in tempdblList)
+            List<DB_ITEM_DATA> heldItems = m_Items.Values.ToList().FindAll(x => x.Num > 0);
+            uint slots = 0;
+            foreach (DB_ITEM_DATA item in heldItems)
             {
                 if (item.ItemData.cType == (int)_ITEMDATA_.ITEMTYPE.SKILLFRAG ||
                     item.ItemData.cType == (int)_ITEMDATA_.ITEMTYPE.COLLECTCONST ||
                     item.ItemData.cType == (int)_ITEMDATA_.ITEMTYPE.TOWERDROP)
                     continue;
 
-                int tempnum = item.Num;
+                int left = item.Num;
                 while (true)
                 {
                     // A Stack value of 0 in the item table makes this division throw.
-                    if (tempnum / (int)_GAMEDATA_<uint, _ITEMDATA_>.GetData(item.ItemID).Stack >= 1)
+                    if (left / (int)_GAMEDATA_<uint, _ITEMDATA_>.GetData(item.ItemID).Stack >= 1)
                     {
-                        tempnum -= (int)_GAMEDATA_<uint, _ITEMDATA_>.GetData(item.ItemID).Stack;
-                        num++;
+                        left -= (int)_GAMEDATA_<uint, _ITEMDATA_>.GetData(item.ItemID).Stack;
+                        slots++;
                         continue;
                     }
 
-                    if (tempnum == 0)
+                    if (left == 0)
                     {
                         break;
                     }
 
-                    num++;
+                    slots++;
                     break;
                 }
             }
 
-            return num;
+            return slots;
         }
 
         public bool IsGetPoint(uint VestigesID, uint PointID)
@@ -1959,28 +1959,28 @@ namespace TELRELIN.Data {
         /// </summary>
         public long GetFriendMaxID()
         {
-            long num = this.m_lFriendNumber;
-            foreach (M2C_DB_FRIEND_DATA m2c_db_friend_data in this.m_Friends.Values)
+            long maxID = this.m_lFriendNumber;
+            foreach (M2C_DB_FRIEND_DATA friend in this.m_Friends.Values)
             {
-                if (m2c_db_friend_data.lUniqueID > num)
+                if (friend.lUniqueID > maxID)
                 {
-                    num = m2c_db_friend_data.lUniqueID;
+                    maxID = friend.lUniqueID;
                 }
             }
-            return num;
+            return maxID;
         }
 
         public int GetNewFriendNumber()
         {
-            int num = 0;
-            foreach (M2C_DB_FRIEND_DATA m2c_db_friend_data in this.m_Friends.Values)
+            int count = 0;
+            foreach (M2C_DB_FRIEND_DATA friend in this.m_Friends.Values)
             {
-                if (m2c_db_friend_data.lUniqueID > this.m_lFriendNumber)
+                if (friend.lUniqueID > this.m_lFriendNumber)
                 {
-                    num++;
+                    count++;
                 }
             }
-            return num;
+            return count;
         }
 
         /// <summary>
@@ -2130,11 +2130,11 @@ namespace TELRELIN.Data {
         public List<DB_HERO_DATA> GetExploreHeros(long[] Heros)
         {
             List<DB_HERO_DATA> list = new List<DB_HERO_DATA>();
-            foreach (long num in Heros)
+            foreach (long heroUID in Heros)
             {
-                if (this.m_Heros.ContainsKey(num))
+                if (this.m_Heros.ContainsKey(heroUID))
                 {
-                    list.Add(this.m_Heros[num]);
+                    list.Add(this.m_Heros[heroUID]);
                 }
             }
             return list;
@@ -2149,10 +2149,10 @@ namespace TELRELIN.Data {
         {
             char[] chArray = data.ToCharArray();
             string str = string.Empty;
-            int num = 0;
+            int count = 0;
             for (int i = chArray.Length - 1; i >= 0; i--)
             {
-                if ((num != 0) && ((num % 3) == 0))
+                if ((count != 0) && ((count % 3) == 0))
                 {
                     str = chArray[i].ToString() + "," + str;
                 }
@@ -2160,7 +2160,7 @@ namespace TELRELIN.Data {
                 {
                     str = chArray[i].ToString() + str;
                 }
-                num++;
+                count++;
             }
             return str;
         }
@@ -2203,8 +2203,8 @@ namespace TELRELIN.Data {
 
         public bool DeleteEquip(long[] equipS) {
             foreach (long equipId in equipS) {
-                DB_EQUIP_DATA dataKey;
-                if (m_Equips.TryGetValue(equipId, out dataKey)) {
+                DB_EQUIP_DATA equip;
+                if (m_Equips.TryGetValue(equipId, out equip)) {
                     m_Equips.Remove(equipId);
                 }
             }
@@ -2271,12 +2271,12 @@ namespace TELRELIN.Data {
             List<DB_ITEM_DATA> list = new List<DB_ITEM_DATA>();
             foreach (DB_ITEM_DATA data in itemData)
             {
-                DB_ITEM_DATA itemKey;
-                if (this.m_Items.TryGetValue(data.lUniqueID, out itemKey))
+                DB_ITEM_DATA existing;
+                if (this.m_Items.TryGetValue(data.lUniqueID, out existing))
                 {
-                    if (data.Num > itemKey.Num)
+                    if (data.Num > existing.Num)
                     {
-                        list.Add(DB_ITEM_DATA.CreateItem(data.ItemID, data.Num - itemKey.Num, 0L));
+                        list.Add(DB_ITEM_DATA.CreateItem(data.ItemID, data.Num - existing.Num, 0L));
                     }
                     this.m_Items.Remove(data.lUniqueID);
                     this.m_Items.Add(data.lUniqueID, data);
@@ -2298,10 +2298,10 @@ namespace TELRELIN.Data {
         {
             if (this.m_Items.ContainsKey(itemData_id))
             {
-                DB_ITEM_DATA db_item_data2;
-                if (this.m_Items.TryGetValue(itemData_id, out db_item_data2))
+                DB_ITEM_DATA itemData;
+                if (this.m_Items.TryGetValue(itemData_id, out itemData))
                 {
-                    db_item_data2.Num--;
+                    itemData.Num--;
                 }
             }
         }
@@ -2310,10 +2310,10 @@ namespace TELRELIN.Data {
         {
             if (this.m_Items.ContainsKey(itemData_id))
             {
-                DB_ITEM_DATA db_item_data2;
-                if (this.m_Items.TryGetValue(itemData_id, out db_item_data2))
+                DB_ITEM_DATA itemData;
+                if (this.m_Items.TryGetValue(itemData_id, out itemData))
                 {
-                    db_item_data2.Num = num;
+                    itemData.Num = num;
                 }
             }
         }
@@ -2344,21 +2344,21 @@ namespace TELRELIN.Data {
         public DB_HEROBOOK_DATA[] AddHero(DB_HERO_DATA[] Heros)
         {
             List<DB_HEROBOOK_DATA> list = new List<DB_HEROBOOK_DATA>();
-            foreach (DB_HERO_DATA db_hero_data in Heros)
+            foreach (DB_HERO_DATA hero in Heros)
             {
-                if (!this.m_Heros.ContainsKey(db_hero_data.lUniqueID))
+                if (!this.m_Heros.ContainsKey(hero.lUniqueID))
                 {
-                    this.m_Heros.Add(db_hero_data.lUniqueID, db_hero_data);
+                    this.m_Heros.Add(hero.lUniqueID, hero);
                 }
                 else
                 {
-                    this.m_Heros[db_hero_data.lUniqueID] = db_hero_data;
+                    this.m_Heros[hero.lUniqueID] = hero;
                 }
-                if (!this.m_HeroBookList.ContainsKey(db_hero_data.heroID))
+                if (!this.m_HeroBookList.ContainsKey(hero.heroID))
                 {
-                    DB_HEROBOOK_DATA item = DB_HEROBOOK_DATA.CreateHeroBook(db_hero_data.heroID);
-                    this.m_HeroBookList.Add(db_hero_data.heroID, item);
-                    list.Add(item);
+                    DB_HEROBOOK_DATA book = DB_HEROBOOK_DATA.CreateHeroBook(hero.heroID);
+                    this.m_HeroBookList.Add(hero.heroID, book);
+                    list.Add(book);
                 }
             }
             return list.ToArray();
@@ -2372,12 +2372,12 @@ namespace TELRELIN.Data {
         {
             foreach (DB_LIMITPOINT_DATA data in LimitPointData)
             {
-                DB_LIMITPOINT_DATA idata;
-                if (!this.m_LimitPointData.TryGetValue(data.Vestiges_id, out idata))
+                DB_LIMITPOINT_DATA existing;
+                if (!this.m_LimitPointData.TryGetValue(data.Vestiges_id, out existing))
                 {
                     this.m_LimitPointData.Add(data.Vestiges_id, data);
                 }
-                else if (data.UpdataTime > idata.UpdataTime)
+                else if (data.UpdataTime > existing.UpdataTime)
                 {
                     this.m_LimitPointData[data.Vestiges_id] = data;
                 }
@@ -2440,12 +2440,12 @@ namespace TELRELIN.Data {
             {
                 level += 70;
             }
-            int num2 = data.nHP + Convert.ToInt32(Math.Round(data.fHPRate * level));
-            int num3 = data.nDEF + Convert.ToInt32(Math.Round(data.fDEFRate * level));
-            int num4 = data.nATK + Convert.ToInt32(Math.Round(data.fATKRate * level));
-            numArray[0] = num2;
-            numArray[1] = num4;
-            numArray[2] = num3;
+            int hp = data.nHP + Convert.ToInt32(Math.Round(data.fHPRate * level));
+            int def = data.nDEF + Convert.ToInt32(Math.Round(data.fDEFRate * level));
+            int atk = data.nATK + Convert.ToInt32(Math.Round(data.fATKRate * level));
+            numArray[0] = hp;
+            numArray[1] = atk;
+            numArray[2] = def;
             numArray[3] = level;
             return numArray;
         }
@@ -2491,10 +2491,10 @@ namespace TELRELIN.Data {
             {
                 cLevel += 50;
             }
-            int num2 = data.nDEF + Convert.ToInt32(Math.Round(data.fDEFRate * cLevel));
-            int num3 = data.nATK + Convert.ToInt32(Math.Round(data.fATKRate * cLevel));
-            numArray[0] = num3;
-            numArray[1] = num2;
+            int def = data.nDEF + Convert.ToInt32(Math.Round(data.fDEFRate * cLevel));
+            int atk = data.nATK + Convert.ToInt32(Math.Round(data.fATKRate * cLevel));
+            numArray[0] = atk;
+            numArray[1] = def;
             return numArray;
         }
 
@@ -2519,10 +2519,10 @@ namespace TELRELIN.Data {
             return (dbEquipData.flag & 2147483648L) != 0L;
         }
 
-        public string GetEquipRankSprite(byte cByte)
+        public string GetEquipRankSprite(byte cRank)
         {
             string str = string.Empty;
-            switch (cByte)
+            switch (cRank)
             {
                 case 1:
                 case 2:
@@ -2544,10 +2544,10 @@ namespace TELRELIN.Data {
             return str;
         }
 
-        public string GetHeroRankSprite(byte cByte)
+        public string GetHeroRankSprite(byte cRank)
         {
             string str = string.Empty;
-            switch (cByte)
+            switch (cRank)
             {
                 case 1:
                 case 2:
@@ -2579,29 +2579,29 @@ namespace TELRELIN.Data {
         /// </summary>
         public List<DB_EQUIP_DATA> GetNoSetEquipS()
         {
-            List<long> list = new List<long>();
-            List<DB_EQUIP_DATA> list2 = new List<DB_EQUIP_DATA>();
-            foreach (DB_HERO_DATA data in m_Heros.Values)
+            List<long> wornEquipUIDs = new List<long>();
+            List<DB_EQUIP_DATA> noSetEquips = new List<DB_EQUIP_DATA>();
+            foreach (DB_HERO_DATA hero in m_Heros.Values)
             {
-                if (data.lEquipUID != 0L)
+                if (hero.lEquipUID != 0L)
                 {
-                    list.Add(data.lEquipUID);
+                    wornEquipUIDs.Add(hero.lEquipUID);
                 }
             }
-            foreach (DB_EQUIP_DATA data2 in m_Equips.Values)
+            foreach (DB_EQUIP_DATA equip in m_Equips.Values)
             {
-                if (list.Contains(data2.lUniqueID))
+                if (wornEquipUIDs.Contains(equip.lUniqueID))
                 {
                     continue;
                 }
-                if ((data2.flag & 2147483648L) != 0L)
+                if ((equip.flag & 2147483648L) != 0L)
                 {
                     continue;
                 }
-                list2.Add(data2);
+                noSetEquips.Add(equip);
             }
 
-            return list2;
+            return noSetEquips;
         }
 
         /// <summary>
@@ -2611,11 +2611,11 @@ namespace TELRELIN.Data {
         public DB_EQUIP_DATA GetHeroSetEquip(DB_HERO_DATA hero)
         {
             DB_EQUIP_DATA dbEquipData = new DB_EQUIP_DATA();
-            foreach (DB_EQUIP_DATA data2 in m_Equips.Values)
+            foreach (DB_EQUIP_DATA equip in m_Equips.Values)
             {
-                if (data2.lUniqueID == hero.lEquipUID)
+                if (equip.lUniqueID == hero.lEquipUID)
                 {
-                    return data2;
+                    return equip;
                 }
             }
 
@@ -2628,54 +2628,54 @@ namespace TELRELIN.Data {
         /// </summary>
         public bool IsCanEquip(DB_HERO_DATA hero, DB_EQUIP_DATA equip)
         {
-            _HERODATA_ data = _GAMEDATA_<uint, _HERODATA_>.GetData(hero.heroID);
-            if (data == null)
+            _HERODATA_ heroData = _GAMEDATA_<uint, _HERODATA_>.GetData(hero.heroID);
+            if (heroData == null)
             {
                 return false;
             }
-            _EQUIPDATA_ data2 = _GAMEDATA_<uint, _EQUIPDATA_>.GetData(equip.uEquipID);
-            if (data2 == null)
+            _EQUIPDATA_ equipData = _GAMEDATA_<uint, _EQUIPDATA_>.GetData(equip.uEquipID);
+            if (equipData == null)
             {
                 return false;
             }
-            if ((data2.uExclusiveHero != 0) && (data2.uExclusiveHero != data.id))
+            if ((equipData.uExclusiveHero != 0) && (equipData.uExclusiveHero != heroData.id))
             {
                 return false;
             }
-            switch (data.eProfessionType)
+            switch (heroData.eProfessionType)
             {
                 case _HERODATA_.ProfessionType.WARRIOR:
-                    if (data2.cGrowUpFormula == 1 || data2.cGrowUpFormula == 2)
+                    if (equipData.cGrowUpFormula == 1 || equipData.cGrowUpFormula == 2)
                     {
                         return true;
                     }
                     break;
                 case _HERODATA_.ProfessionType.GSR:
-                    if (data2.cGrowUpFormula == 3 || data2.cGrowUpFormula == 4)
+                    if (equipData.cGrowUpFormula == 3 || equipData.cGrowUpFormula == 4)
                     {
                         return true;
                     }
                     break;
                 case _HERODATA_.ProfessionType.SSR:
-                    if (data2.cGrowUpFormula == 11 || data2.cGrowUpFormula == 12)
+                    if (equipData.cGrowUpFormula == 11 || equipData.cGrowUpFormula == 12)
                     {
                         return true;
                     }
                     break;
                 case _HERODATA_.ProfessionType.MASTER:
-                    if (data2.cGrowUpFormula == 5 || data2.cGrowUpFormula == 6)
+                    if (equipData.cGrowUpFormula == 5 || equipData.cGrowUpFormula == 6)
                     {
                         return true;
                     }
                     break;
                 case _HERODATA_.ProfessionType.PRIEST:
-                    if (data2.cGrowUpFormula == 7 || data2.cGrowUpFormula == 8)
+                    if (equipData.cGrowUpFormula == 7 || equipData.cGrowUpFormula == 8)
                     {
                         return true;
                     }
                     break;
                 case _HERODATA_.ProfessionType.FIGHTER:
-                    if (data2.cGrowUpFormula == 9 || data2.cGrowUpFormula == 10)
+                    if (equipData.cGrowUpFormula == 9 || equipData.cGrowUpFormula == 10)
                     {
                         return true;
                     }
@@ -2925,9 +2925,9 @@ namespace TELRELIN.Data {
             {
                 return true;
             }
-            foreach (M2C_DB_FRIEND_DATA m2c_db_friend_data in this.m_Friends.Values)
+            foreach (M2C_DB_FRIEND_DATA friend in this.m_Friends.Values)
             {
-                if (this.IsNewFriend(m2c_db_friend_data))
+                if (this.IsNewFriend(friend))
                 {
                     return true;
                 }
@@ -2951,28 +2951,28 @@ namespace TELRELIN.Data {
         /// </summary>
         public bool IsHaveNewTownData()
         {
-            DateTime time = this.GetLastEnterTownTime();
-            foreach (DB_BUILD_DATA data in this.m_BuildDataS.Values)
+            DateTime lastEnterTime = this.GetLastEnterTownTime();
+            foreach (DB_BUILD_DATA build in this.m_BuildDataS.Values)
             {
-                _BUILD_ data2 = _GAMEDATA_<uint, _BUILD_>.GetData(data.uBuildID);
-                if ((data2 != null) && (data2.cBuildOpen == 1))
+                _BUILD_ buildData = _GAMEDATA_<uint, _BUILD_>.GetData(build.uBuildID);
+                if ((buildData != null) && (buildData.cBuildOpen == 1))
                 {
-                    if ((data.lGetTime < GData.ServerTime.Ticks) && (data.lGetTime > time.Ticks))
+                    if ((build.lGetTime < GData.ServerTime.Ticks) && (build.lGetTime > lastEnterTime.Ticks))
                     {
                         return true;
                     }
                 }
             }
-            foreach (DateTime current in this.m_DBTownData.lCreateMonsterDateTimes)
+            foreach (DateTime monsterTime in this.m_DBTownData.lCreateMonsterDateTimes)
             {
-                if (GData.ServerTime.AddMinutes(-30.0) >= current)
+                if (GData.ServerTime.AddMinutes(-30.0) >= monsterTime)
                 {
                     return true;
                 }
             }
-            foreach (DB_EXPLORE_DATA data3 in this.m_ExploreDataS.Values)
+            foreach (DB_EXPLORE_DATA explore in this.m_ExploreDataS.Values)
             {
-                if ((data3.EndTime <= GData.ServerTime) && (data3.EndTime > time))
+                if ((explore.EndTime <= GData.ServerTime) && (explore.EndTime > lastEnterTime))
                 {
                     return true;
                 }
@@ -2986,15 +2986,15 @@ namespace TELRELIN.Data {
         /// </summary>
         public DateTime GetLastEnterTownTime()
         {
-            string temp = UnityEngine.PlayerPrefs.GetString("LastEnterTownTime");
-            DateTime minValue;
-            if (string.IsNullOrEmpty(temp))
+            string stTime = UnityEngine.PlayerPrefs.GetString("LastEnterTownTime");
+            DateTime time;
+            if (string.IsNullOrEmpty(stTime))
             {
-                minValue = DateTime.MinValue;
-                temp = minValue.ToString("yyyy-MM-dd HH:mm:ss");
+                time = DateTime.MinValue;
+                stTime = time.ToString("yyyy-MM-dd HH:mm:ss");
             }
-            DateTime.TryParse(temp, out minValue);
-            return minValue;
+            DateTime.TryParse(stTime, out time);
+            return time;
         }
 
         public bool IsHaveNewShopData()
